@@ -1,0 +1,8 @@
+public enum E_GameState
+{
+	GameLoading,
+	GameReady,
+	GameRun,
+	GamePause,
+	GameOver
+}

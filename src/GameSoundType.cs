@@ -1,0 +1,17 @@
+public enum GameSoundType
+{
+	UIOpenGift,
+	UIBanner,
+	ClickButton,
+	PlayerDie,
+	UIScrollTap,
+	TapTapStart,
+	GetCoin,
+	HitShip,
+	UIGachaResult,
+	WaterSplash,
+	ClickButtonWrong,
+	SaveDropper,
+	BigBoom,
+	BoxBoom
+}
