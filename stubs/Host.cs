@@ -417,25 +417,30 @@ namespace UnityEngine
 			return value;
 		}
 
+		static Dictionary<FieldInfo, object> initialStatics;
+
 		/// <summary>
-		/// Ends every object and resets the static state of this assembly and of the given ones
-		/// (the game's), so that the next load starts as a new process would.
+		/// Ends every object and puts the static fields of this assembly and of the given ones (the
+		/// game's) back to what they held before the first run, collections emptied, so that the
+		/// next load starts as a new process would.
 		/// </summary>
 		public static void Clear (params Assembly[] assemblies)
 		{
-			foreach (Type type in assemblies.Append (typeof (Host).Assembly).SelectMany (a => a.GetTypes ())) {
-				if (type.IsGenericTypeDefinition || type.Name.Contains ("<")) {
-					continue;
-				}
-				foreach (FieldInfo f in type.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!f.IsLiteral && !f.IsInitOnly) {
-						f.SetValue (null, f.FieldType.IsValueType ? Activator.CreateInstance (f.FieldType) : null);
-					}
-				}
-				if (type.TypeInitializer != null) {
-					type.TypeInitializer.Invoke (null, null);
-				}
+			if (initialStatics == null) {
+				initialStatics = assemblies.Append (typeof (Host).Assembly).SelectMany (a => a.GetTypes ())
+					.Where (t => !t.IsGenericTypeDefinition && !t.Name.Contains ("<"))
+					.SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					.Where (f => !f.IsLiteral && !f.IsInitOnly && f.Name != "initialStatics")
+					.ToDictionary (f => f, f => f.GetValue (null));
 			}
+			foreach (KeyValuePair<FieldInfo, object> field in initialStatics) {
+				object value = field.Value;
+				if (value is ICollection) {
+					value = Activator.CreateInstance (value.GetType (), true);
+				}
+				field.Key.SetValue (null, value);
+			}
+			Random.rng = new System.Random (1);
 		}
 	}
 }
