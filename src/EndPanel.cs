@@ -83,9 +83,32 @@ public class EndPanel : MonoBehaviour {
 	}
 	
 	private void UpdateGiftBanner() {
+		if (GameManager.Instance.GetTimeToNextSpin().TotalSeconds <= 0 && !showRate) {
+			showGift = true;
+			giftButton.SetActive(true);
+		} else {
+			showGift = false;
+		}
+		giftLable.text = Language.Get("ENDPANEL_FREEGIFT", true);
+		if (showGift) {
+			bannerGift.GetComponent<TweenPosition>().Reset();
+			bannerGift.GetComponent<TweenPosition>().enabled = true;
+			bannerGift.SetActive(true);
+		}
 	}
 	
 	private void UpdatePrizeBanner() {
+		if (GameManager.Coin >= GameManager.mGachaGold && !showRate && !showGift) {
+			showPrize = true;
+		} else {
+			showPrize = false;
+		}
+		prizeLable.text = Language.Get("ENDPANEL_GACHA", true);
+		if (showPrize) {
+			bannerPrize.GetComponent<TweenPosition>().Reset();
+			bannerPrize.GetComponent<TweenPosition>().enabled = true;
+			bannerPrize.SetActive(true);
+		}
 	}
 	
 	
@@ -116,10 +139,12 @@ public class EndPanel : MonoBehaviour {
 	
 	public void ButtonGacha() {
 		Hide();
+		GameManager.Instance.prizePanel.Show();
 	}
 	
 	public void ButtonGift() {
 		Hide();
+		GameManager.Instance.giftPanel.Show();
 	}
 	
 	public void ButtonAds() {

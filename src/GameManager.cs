@@ -609,6 +609,7 @@ public class GameManager : MonoBehaviour
     public void SharePhoto()
     {
         string texturePath = System.IO.Path.Combine(Application.persistentDataPath, "Share.png");              
+        SDKManager.Instance.DF_ShareWithPic("Top is " + HighScore, string.Empty, texturePath);
     }
 
 

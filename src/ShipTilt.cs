@@ -15,9 +15,9 @@ public class ShipTilt : MonoBehaviour
 	void Update ()
 	{
 		if (control != null) {
-			// Tilts the model around z by up to degrees on each side, e.g. mInputX 0.5 with 12
+			// Tilts the model around z by up to degrees on each side, e.g. rotRange 0.5 with 12
 			// degrees gives 6.
-			mTrans.localRotation = Quaternion.Euler (0f, 0f, control.mInputX * degrees);
+			mTrans.localRotation = Quaternion.Euler (0f, 0f, control.rotRange * degrees);
 		}
 	}
 }
