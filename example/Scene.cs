@@ -178,7 +178,9 @@ public static class Scene
 		menu.SoundIcon = Button ("BtnMute", m).AddComponent<UISprite> ();
 		menu.VibrateIcon = Button ("ButtonVibrate", m).AddComponent<UISprite> ();
 		menu.rocketNumLabel = Button ("ButtonAddRocket", m).AddComponent<UILabel> ();
-		menu.newCharTip = Buttons (Go ("NewCharTip", m, false), "CloseNewCharTip", "BtnPurchaseNewChar");
+		menu.newCharTip = Go ("NewCharTip", m, false);
+		Button ("CloseNewCharTip", m, menu.newCharTip);
+		Button ("BtnPurchaseNewChar", m, menu.newCharTip);
 		string[] maps = { "003", "005", "006", "007", "010" };
 		menu.mapButtonPre = new GameObject[5];
 		menu.mapButtonEnd = new GameObject[5];

@@ -105,10 +105,8 @@ namespace UnityEngine
 		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool received = false;
-			if (activeInHierarchy) {
-				foreach (MonoBehaviour b in components.OfType<MonoBehaviour> ().ToList ()) {
-					received |= Host.Call (b, methodName, value);
-				}
+			foreach (MonoBehaviour b in components.OfType<MonoBehaviour> ().ToList ()) {
+				received |= Host.Call (b, methodName, value);
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver) {
 				Debug.Log ("SendMessage " + methodName + " has no receiver!");

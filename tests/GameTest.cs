@@ -27,6 +27,37 @@ public abstract class GameTest : IDisposable
 		Program.Start (dataPath);
 	}
 
+	protected ShipController Ship { get { return GameManager.Instance.mPlayer; } }
+
+	/// <summary>Closes the daily panel if it shows, starts a run and pages through the tutorial.</summary>
+	protected void StartRun (bool tutorial = true)
+	{
+		if (GameManager.Instance.everyDayPanel.gameObject.activeSelf) {
+			Run ("click EveryDayPanel/ButtonClose");
+		}
+		Run ("key Space");
+		if (tutorial) {
+			Run ("click GamePanel/Tutorial", "click GamePanel/Tutorial", "click GamePanel/Tutorial");
+		}
+	}
+
+	/// <summary>A copy of a prefab of the scene put at a point, d units ahead of the ship by default.</summary>
+	protected T Place<T> (T prefab, float ahead = 0) where T : Component
+	{
+		T copy = UnityEngine.Object.Instantiate (prefab);
+		copy.transform.position = Ship.transform.position + Ship.transform.forward * ahead;
+		return copy;
+	}
+
+	/// <summary>Ends the run as a win, rescuing all the swimmers the level asks for at once.</summary>
+	protected void WinRun ()
+	{
+		for (int i = 0; i < GameManager.PlayerLevel + 2; i++) {
+			Place (CoinManager.Instance.swimmerPrefab);
+		}
+		Run ("wait 1");
+	}
+
 	/// <summary>Runs the commands and returns what was printed meanwhile.</summary>
 	protected string Run (params string[] commands)
 	{
