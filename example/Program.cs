@@ -130,8 +130,9 @@ public static class Program
 		}
 		ShipController ship = GameManager.Instance.mPlayer;
 		if (ship != null) {
-			float tilt = Host.ActiveObjects ().Select (g => g.GetComponent<ShipTilt> ()).First (t => t != null).transform.localRotation.z;
-			Console.WriteLine ("ship " + GameManager.mCurrentCharId + " at " + ship.transform.position + ", life " + ship.life + ", tilt " + (2 * Math.Asin (tilt) * 180 / Math.PI).ToString ("0") + " degrees");
+			ShipTilt tilt = Host.ActiveObjects ().Select (g => g.GetComponent<ShipTilt> ()).FirstOrDefault (t => t != null);
+			Console.WriteLine ("ship " + GameManager.mCurrentCharId + " at " + ship.transform.position + ", life " + ship.life
+				+ (tilt == null ? "" : ", tilt " + (2 * Math.Asin (tilt.transform.localRotation.z) * 180 / Math.PI).ToString ("0") + " degrees"));
 		}
 		Console.WriteLine ("fish: " + (EnemyManager.Instance == null ? 0 : EnemyManager.Instance.enemyInWorld.Count (f => f != null)) + ", state " + GameManager.Instance.mGameSate);
 	}

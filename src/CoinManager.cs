@@ -29,7 +29,7 @@ public class CoinManager : MonoBehaviour
 		CoinItem item = Instantiate (Random.Range (0, 3) == 0 ? swimmerPrefab : coinPrefab);
 		item.transform.parent = transform;
 		item.transform.position = playerTransform.position + playerTransform.forward * 15f
-			+ playerTransform.rotation * new Vector3 (Random.Range (-4f, 4f), 0, 0);
+			+ playerTransform.rotation * new Vector3 (Random.Range (-8f, 8f), 0, 0);
 	}
 
 	public void StartCreateCoin ()

@@ -15,7 +15,7 @@ public class Rocket : MonoBehaviour
 	{
 		// Leaves the ship and turns a little out to its own side.
 		transform.parent = null;
-		transform.Rotate (Vector3.up, mIsLeft ? -5f : 5f);
+		transform.Rotate (Vector3.up, mIsLeft ? -2f : 2f);
 		Destroy (gameObject, lifeTime);
 	}
 

@@ -52,7 +52,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>Ends the run as a win, rescuing all the swimmers the level asks for at once.</summary>
 	protected void WinRun ()
 	{
-		for (int i = 0; i < GameManager.PlayerLevel + 2; i++) {
+		for (int i = GameManager.SaveDropNum; i < GameManager.PlayerLevel + 2; i++) {
 			Place (CoinManager.Instance.swimmerPrefab);
 		}
 		Run ("wait 1");
