@@ -65,6 +65,15 @@ public static class Scene
 		return Add<T> (typeof (T).Name, ui, active);
 	}
 
+	/// <summary>A banner of the end panel, which calls BannerAnimFinish when it has slid in.</summary>
+	static GameObject Banner (string name, EndPanel end)
+	{
+		TweenPosition slide = Add<TweenPosition> (name, end.gameObject);
+		slide.eventReceiver = end.gameObject;
+		slide.callWhenFinished = "BannerAnimFinish";
+		return slide.gameObject;
+	}
+
 	static Collider Trigger (GameObject go, float radius)
 	{
 		Collider c = go.AddComponent<Collider> ();
@@ -221,16 +230,16 @@ public static class Scene
 		end.scoreLabel = Label ("Score", e);
 		end.highscoreLabel = Label ("HighScore", e);
 		end.coinTag = Sprite ("CoinTag", e, "coin").gameObject;
-		end.bannerRate = Add<TweenPosition> ("BannerRate", e).gameObject;
+		end.bannerRate = Banner ("BannerRate", end);
 		end.rateLabel = Label ("Label", end.bannerRate);
 		end.rateButton = Button ("BtnRate", e, end.bannerRate);
-		end.bannerAds = Add<TweenPosition> ("BannerAds", e).gameObject;
+		end.bannerAds = Banner ("BannerAds", end);
 		end.adsLabel = Label ("Label", end.bannerAds);
 		end.adsButton = Button ("ButtonAds", e, end.bannerAds);
-		end.bannerGift = Add<TweenPosition> ("BannerGift", e).gameObject;
+		end.bannerGift = Banner ("BannerGift", end);
 		end.giftLable = Label ("Label", end.bannerGift);
 		end.giftButton = Button ("ButtonGift", e, end.bannerGift);
-		end.bannerPrize = Add<TweenPosition> ("BannerPrize", e).gameObject;
+		end.bannerPrize = Banner ("BannerPrize", end);
 		end.prizeLable = Label ("Label", end.bannerPrize);
 		Button ("ButtonGacha", e, end.bannerPrize);
 
@@ -299,6 +308,9 @@ public static class Scene
 		anchor = Go (panel.name + "BoxAnchor", null, false);
 		box = Go ("Box", anchor).AddComponent<PrizeBox> ();
 		box.meshScale = Add<TweenScale> ("Lid", box.gameObject);
+		box.meshScale.duration = 0.6f;
+		box.meshScale.eventReceiver = box.gameObject;
+		box.meshScale.callWhenFinished = "DestoryBox";
 		box.prizeEffect = Add<ParticleSystem> ("Burst", box.gameObject, false);
 		box.giftMeshs = new List<Mesh> ();
 		box.giftObjMeshs = new List<GameObject> { Go ("GiftA", box.gameObject), Go ("GiftB", box.gameObject) };

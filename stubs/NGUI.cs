@@ -1,6 +1,7 @@
 // Stand-in for NGUI, the UI plugin: widgets that hold the text, sprite, value or texture the
 // scripts set; UICamera.hoveredObject, set by the host while the pointer is on a widget; tweens
-// with Reset and Begin, which sets the end value at once (nothing is animated).
+// with Reset and Begin, which sets the end value at once: nothing is animated, but a tween stops
+// at the end of its duration and calls its receiver, as the scene wires it.
 using UnityEngine;
 
 public class UILabel : MonoBehaviour
@@ -34,7 +35,23 @@ public class UICamera : MonoBehaviour
 
 public class UITweener : MonoBehaviour
 {
-	public void Reset () { }
+	public float duration = 1f;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
+	float elapsed;
+
+	public void Reset () { elapsed = 0; }
+
+	void Update ()
+	{
+		elapsed += Time.deltaTime;
+		if (elapsed >= duration) {
+			enabled = false;
+			if (eventReceiver != null && !string.IsNullOrEmpty (callWhenFinished)) {
+				eventReceiver.SendMessage (callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
 }
 
 public class TweenScale : UITweener

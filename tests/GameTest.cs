@@ -58,14 +58,15 @@ public abstract class GameTest : IDisposable
 		Run ("wait 1");
 	}
 
-	/// <summary>Runs the commands and returns what was printed meanwhile.</summary>
+	/// <summary>Runs the commands and returns what was printed since the last run.</summary>
 	protected string Run (params string[] commands)
 	{
-		output.GetStringBuilder ().Clear ();
 		foreach (string command in commands) {
 			Program.Execute (command);
 		}
-		return output.ToString ();
+		string printed = output.ToString ();
+		output.GetStringBuilder ().Clear ();
+		return printed;
 	}
 
 	public void Dispose ()
