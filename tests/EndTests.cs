@@ -77,21 +77,27 @@ public class EndTests : GameTest
 	}
 
 	[Fact]
-	public void ThePrizeBoxDrawsAndUnlocksAShipForItsPrice ()
+	public void ThePrizeBoxShowsWhenTheCoinsCoverItAndUnlocksADrawnShip ()
 	{
 		Launch ();
 		PlayerPrefs.SetInt ("appraise", 1);
-		Run ("click EveryDayPanel/ButtonGetDailyGift");
 		StartRun (false);
 		WinRun ();
 		Run ("click EndPanel/ButtonGift", "click GiftPanel/PrizeButton", "wait 1");
 		Assert.Contains ("EndPanel/BannerPrize/Label: Prize box: 100 coins", Run ("click GiftPanel/PlayButton", "show"));
+		Run ("click EndPanel/BtnGameReplay", "wait 1", "click MenuPanel/ButtonAddRocket");
+		StartRun (false);
+		WinRun ();
+		Assert.DoesNotContain ("BannerPrize", Run ("show"));
+		Run ("click EndPanel/BtnGameReplay", "wait 1", "click EveryDayPanel/ButtonGetDailyGift");
+		StartRun (false);
+		WinRun ();
 		string drawn = Run ("click EndPanel/ButtonGacha", "click PrizePanel/PrizeButton", "wait 1", "show");
-		Assert.Equal (500, GameManager.Coin);
+		Assert.Equal (400, GameManager.Coin);
 		Assert.Matches ("PrizePanel/Tip: new! (Canoe|Kayak|Sloop|Yacht|Trawler)", drawn);
 		Assert.Equal (2, GameManager.Instance.GetUnlockCharacterNum ());
 		Assert.Matches ("PrizePanel/Tip: (new|Oh)! ", Run ("click PrizePanel/PrizeAgainButton", "wait 1", "show"));
-		Assert.Equal (400, GameManager.Coin);
+		Assert.Equal (300, GameManager.Coin);
 		Run ("click PrizePanel/PlayButton");
 		Assert.NotEqual ("001", GameManager.mCurrentCharId);
 		Assert.True (GameManager.Instance.IsUnLockById (GameManager.mCurrentCharId));
