@@ -58,6 +58,15 @@ public abstract class GameTest : IDisposable
 		Run ("wait 1");
 	}
 
+	/// <summary>Three hits, each after the blink that follows the one before.</summary>
+	protected void Sink ()
+	{
+		for (int i = 0; i < 3; i++) {
+			Ship.HitToDeath ();
+			Run ("wait 3.1");
+		}
+	}
+
 	/// <summary>Runs the commands and returns what was printed since the last run.</summary>
 	protected string Run (params string[] commands)
 	{

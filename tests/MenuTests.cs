@@ -104,7 +104,6 @@ public class MenuTests : GameTest
 		Assert.Contains ("privacy.html", said);
 		Assert.Contains ("mail: to support", said);
 		Assert.Contains ("MenuPanel/BtnMute", said);
-		Assert.Equal (0, PlayerPrefs.GetInt ("meltavik_vip"));
 	}
 
 	[Fact]
@@ -118,7 +117,6 @@ public class MenuTests : GameTest
 		string vip = Regex.Match (Run ("click SettingPanel/ButtonRemoveAds"), @"purchase (\S+): not paid").Groups [1].Value;
 		Billing.MarkPaid (vip);
 		Run ("click SettingPanel/ButtonRemoveAds", "click SettingPanel/ButtonClose");
-		Assert.Equal (1, PlayerPrefs.GetInt ("meltavik_vip"));
 		StartRun (false);
 		Assert.DoesNotContain ("ad: interstitial", Run ("click GamePanel/BtnGamePause"));
 

@@ -147,19 +147,13 @@ public class RunTests : GameTest
 		Launch ();
 		StartRun (false);
 		Run ("wait 21.5");
-		for (int i = 0; i < 3; i++) {
-			Ship.HitToDeath ();
-			Run ("wait 3.1");
-		}
+		Sink ();
 		Assert.Contains ("RevivePanel/Timer", Run ("show"));
 		string revived = Run ("click RevivePanel/BtnRevive", "show");
 		Assert.Contains ("life 3", revived);
 		Assert.Contains ("Life3/Heart", revived);
 		Run ("wait 3.1");
-		for (int i = 0; i < 3; i++) {
-			Ship.HitToDeath ();
-			Run ("wait 3.1");
-		}
+		Sink ();
 		string shown = Run ("show");
 		Assert.DoesNotContain ("RevivePanel", shown);
 		Assert.Contains ("EndPanel/Score", shown);
@@ -186,10 +180,7 @@ public class RunTests : GameTest
 
 		Launch ();
 		StartRun (false);
-		for (int i = 0; i < 3; i++) {
-			Ship.HitToDeath ();
-			Run ("wait 3.1");
-		}
+		Sink ();
 		string shown = Run ("show");
 		Assert.DoesNotContain ("RevivePanel", shown);
 		Assert.Contains ("EndPanel/Score", shown);
