@@ -242,7 +242,7 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public enum KeyCode { None, Space, Return, A, D, W, S, LeftArrow, RightArrow, UpArrow, DownArrow }
+	public enum KeyCode { None, Space, A, D, LeftArrow, RightArrow }
 
 	[AttributeUsage (AttributeTargets.Field)]
 	public class SerializeField : Attribute { }

@@ -36,7 +36,7 @@ namespace UnityEngine
 		static Action scene0;
 		static bool loading;
 		internal static bool pendingLoad;
-		public static int frameCount;
+		static int frameCount;
 
 		/// <summary>Registers the builder as scene 0 and loads it.</summary>
 		public static void Load (Action builder)
@@ -58,8 +58,6 @@ namespace UnityEngine
 				ActiveChanged (go, false);
 			}
 		}
-
-		public static IEnumerable<GameObject> Roots { get { return roots.ToList (); } }
 
 		public static IEnumerable<GameObject> ActiveObjects ()
 		{

@@ -123,9 +123,7 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
-
-		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
+		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite (); }
 	}
 
 	public class AudioClip : Object { }
