@@ -46,23 +46,10 @@ public static class Program
 			Host.Step (1f / 60);
 			break;
 		case "click":
-			GameObject button = Find (words [1]);
-			UICamera.hoveredObject = button;
-			button.SendMessage ("OnPress", true, SendMessageOptions.DontRequireReceiver);
-			button.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
-			button.SendMessage ("OnClick", null, SendMessageOptions.DontRequireReceiver);
-			Host.Step (1f / 60);
-			UICamera.hoveredObject = null;
-			Host.Step (1f / 60);
+			Press (words [1], 0, true);
 			break;
 		case "hold":
-			GameObject held = Find (words [1]);
-			UICamera.hoveredObject = held;
-			held.SendMessage ("OnPress", true, SendMessageOptions.DontRequireReceiver);
-			Host.Run (seconds);
-			held.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
-			UICamera.hoveredObject = null;
-			Host.Step (1f / 60);
+			Press (words [1], seconds, false);
 			break;
 		case "drag":
 			float dx = float.Parse (words [1]);
@@ -84,6 +71,22 @@ public static class Program
 			Console.WriteLine ("unknown command: " + words [0]);
 			break;
 		}
+	}
+
+	/// <summary>The pointer on the object, pressed for s seconds, released (a click when asked), then it leaves.</summary>
+	static void Press (string path, float seconds, bool click)
+	{
+		GameObject pressed = Find (path);
+		UICamera.hoveredObject = pressed;
+		pressed.SendMessage ("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Host.Run (seconds);
+		pressed.SendMessage ("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		if (click) {
+			pressed.SendMessage ("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		}
+		Host.Step (1f / 60);
+		UICamera.hoveredObject = null;
+		Host.Step (1f / 60);
 	}
 
 	static string PathOf (GameObject go)
