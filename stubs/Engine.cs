@@ -124,8 +124,8 @@ namespace UnityEngine
 		internal GameObject owner;
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-		public override string name { get { return owner.name; } set { owner.name = value; } }
+		public string tag { get { return owner.tag; } }
+		public override string name { get { return owner.name; } }
 		internal override bool dead { get { return destroyed || owner.destroyed; } }
 		public T GetComponent<T> () { return owner.GetComponent<T> (); }
 		public T GetComponentInParent<T> () { return owner.GetComponentInParent<T> (); }
@@ -242,10 +242,7 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public enum KeyCode { None, Space, A, D, LeftArrow, RightArrow }
-
-	[AttributeUsage (AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
+	public enum KeyCode { Space, A, D, LeftArrow, RightArrow }
 
 	[AttributeUsage (AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }

@@ -1,7 +1,9 @@
 // Stand-in for the Unity player loop (UnityEngine): what the engine does for a running game,
 // driven by the start program and the tests. Loads a scene from a builder (scene 0), runs frames
 // (Start, Update, invokes, coroutines, triggers, destroys, a pending LoadLevel), takes input,
-// and clears everything, static state included, as a fresh process would have it.
+// and clears everything, static state included, as a fresh process would have it. Two sphere
+// colliders touch when they overlap, unless one is on the other's object or under it, as a body
+// and the colliders of its own children.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -160,7 +162,7 @@ namespace UnityEngine
 			for (int i = 0; i < all.Count; i++) {
 				for (int j = i + 1; j < all.Count; j++) {
 					Collider a = all [i], b = all [j];
-					if (Root (a) != Root (b) && Vector3.Distance (a.transform.position, b.transform.position) <= a.radius + b.radius) {
+					if (!Under (a, b) && !Under (b, a) && Vector3.Distance (a.transform.position, b.transform.position) <= a.radius + b.radius) {
 						now.Add (Tuple.Create (a, b));
 					}
 				}
@@ -186,13 +188,14 @@ namespace UnityEngine
 			}
 		}
 
-		static GameObject Root (Component c)
+		static bool Under (Component child, Component body)
 		{
-			Transform t = c.transform;
-			while (t.parentTransform != null) {
-				t = t.parentTransform;
+			for (Transform t = child.transform; t != null; t = t.parentTransform) {
+				if (t == body.transform) {
+					return true;
+				}
 			}
-			return t.gameObject;
+			return false;
 		}
 
 		internal static void Advance (Routine r)
@@ -385,7 +388,7 @@ namespace UnityEngine
 			}
 			for (Type t = from.GetType (); t != typeof (Component) && t != typeof (Behaviour) && t != typeof (MonoBehaviour); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsPublic || f.IsDefined (typeof (SerializeField))) {
+					if (f.IsPublic) {
 						f.SetValue (to, Remap (f.GetValue (from), map));
 					}
 				}

@@ -3,7 +3,6 @@
 // tab-separated), in the system's UI language, English when it has none. Every caller passes
 // true for the flag, which changes nothing here.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;

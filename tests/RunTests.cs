@@ -66,6 +66,14 @@ public class RunTests : GameTest
 		Assert.Contains ("(vibrate)", bitten);
 		Assert.Equal (2, Ship.life);
 		Assert.DoesNotContain ("Life3/Heart", Run ("show"));
+		EnemyManager.Instance.CreateEnemy ();
+		EnemyManager.Instance.CreateEnemy ();
+		EnemyFish biter = EnemyManager.Instance.enemyInWorld [^2], bittenFish = EnemyManager.Instance.enemyInWorld [^1];
+		biter.transform.position = Ship.transform.position + new Vector3 (20, 0, 0);
+		bittenFish.transform.position = biter.transform.position + biter.transform.forward * 1.2f;
+		biter.enemyAI.enabled = bittenFish.enemyAI.enabled = false;
+		Run ("wait 0.1");
+		Assert.Equal (2, bittenFish.life);
 	}
 
 	[Fact]
