@@ -27,6 +27,9 @@ public class CaptureCam : MonoBehaviour
 		captureWidth = Screen.width;
 		captureHeight = Screen.height;
 
+		if (rt != null) {
+			Destroy (rt);
+		}
 		rt = new RenderTexture (captureWidth, captureHeight, 24);
 
 		// The camera renders once into rt and is then returned to the screen; WriteCapture later

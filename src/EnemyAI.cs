@@ -56,7 +56,7 @@ public class EnemyAI : MonoBehaviour
         }
 
         UpdateInput();
-        if (target != null)
+        if (target != null && targetRotate != Vector3.zero)
         {
             mTrans.rotation = Quaternion.Slerp(mTrans.rotation, Quaternion.LookRotation(targetRotate), turningSpeed * Time.deltaTime);
         }

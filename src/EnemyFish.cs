@@ -63,15 +63,14 @@ public class EnemyFish : MonoBehaviour
 
     public void HitDie(int hit = 1)
     {
-        // Life can go below zero; the death branch runs for any value at or under zero.
+        // Life can go below zero; the death branch runs once, on the first hit that takes it to
+        // zero or under.
         life -= hit;
-        if (life <= 0)
+        if (life <= 0 && !isDie)
         {
             enemyAI.death = true;
             isDie = true;
             Instantiate(deathFX, transform);
-            // Each hit at or below zero life repeats the death steps, so score can be added more
-            // than once for one fish.
             GameManager.Score += score;
             StartCoroutine("ToDie");
         }

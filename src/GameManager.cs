@@ -313,13 +313,13 @@ public class GameManager : MonoBehaviour
         SaveDropNum += 1;
         gamePanel.UpdateSaveDropLabel();
         // Rescuing PlayerLevel + 2 swimmers ends the run as a win, e.g. level 1 needs 3; the
-        // player is made invincible and the level raised before GameOver runs 0.3 s later.
-        if (SaveDropNum >= (PlayerLevel + 2))
+        // player is made invincible at once, and the level raised as GameOver runs 0.3 s later.
+        if (SaveDropNum == (PlayerLevel + 2))
         {
 			mPlayer.isInvincible = true;
-			PlayerLevel += 1;
 
             StartCoroutine(DelayActoin(0.3f, () => {
+                PlayerLevel += 1;
                 GameOver();
             }));
         }
@@ -527,11 +527,11 @@ public class GameManager : MonoBehaviour
     {
         if (characterData != null)
         {
-            // An id missing from the table still reaches the ToString call below after this log
-            // line.
+            // An id missing from the table is logged and counts as locked.
             if (characterData[id] == null)
             {
                 Debug.Log("==========null==========" + id);
+                return false;
             }
 
             if (characterData[id].ToString().Equals("True"))

@@ -56,8 +56,8 @@ public class GamePanel : MonoBehaviour {
 		}
 		rocketSliders[0].sliderValue = 1.0f;
 		rocketSliders[1].sliderValue = 1.0f;
-		rocketEnableObj[0].SetActive(false);
-		rocketEnableObj[1].SetActive(false);
+		rocketEnableObj[0].SetActive(true);
+		rocketEnableObj[1].SetActive(true);
 		GameManager.CanRocket = true;
 	}
 	

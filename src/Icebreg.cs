@@ -16,7 +16,7 @@ public class Icebreg : MonoBehaviour
     {
         if (other.tag == "Enemy" || other.tag == "Player")
         {
-            Instantiate(iceBregPrefab);
+            Instantiate(iceBregPrefab, transform.position, transform.rotation);
             Destroy(gameObject);
         }
     }

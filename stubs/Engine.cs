@@ -26,6 +26,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T> (T original) where T : Object { return Host.Clone (original, null); }
 		public static T Instantiate<T> (T original, Transform parent) where T : Object { return Host.Clone (original, parent); }
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object { return Host.Clone (original, null, position, rotation); }
 
 		public static void Destroy (Object obj, float t = 0)
 		{

@@ -341,7 +341,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Deep copy of an object tree, references into the tree pointing at the copy.</summary>
-		internal static T Clone<T> (T original, Transform parent) where T : Object
+		internal static T Clone<T> (T original, Transform parent, Vector3? position = null, Quaternion rotation = default) where T : Object
 		{
 			GameObject source = original as GameObject ?? (original as Component).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object> (ReferenceEqualityComparer.Instance);
@@ -354,6 +354,10 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			if (parent != null) {
 				copy.transform.SetParent (parent, false);
+			}
+			if (position != null) {
+				copy.transform.position = position.Value;
+				copy.transform.rotation = rotation;
 			}
 			loading = wasLoading;
 			if (copy.activeInHierarchy) {

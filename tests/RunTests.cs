@@ -90,7 +90,10 @@ public class RunTests : GameTest
 		Run ("wait 0.1");
 		Assert.True (fish.isDie);
 		Assert.Equal (score + 3, GameManager.Score);
+		fish.HitDie ();
+		Assert.Equal (score + 3, GameManager.Score);
 		Assert.Single (Host.ActiveObjects (), g => g.name == "Iceberg");
+		Assert.Contains (Host.ActiveObjects (), g => g.name == "Splash(Clone)" && g.transform.position == new Vector3 (-8, 0, 15));
 		Ship.transform.position = new Vector3 (-15, 0, 40);
 		Run ("wait 0.1");
 		Assert.Equal (2, Ship.life);
@@ -125,7 +128,9 @@ public class RunTests : GameTest
 		StartRun (false);
 		CoinManager.Instance.StopCreateCoin ();
 		Assert.Contains ("(sound: wrong)", Run ("click GamePanel/ButtonAddRocket"));
-		Assert.Contains ("GamePanel/ButtonAddRocket: 2 [1.00]", Run ("wait 25", "show"));
+		string full = Run ("wait 25", "show");
+		Assert.Contains ("GamePanel/ButtonAddRocket: 2 [1.00]", full);
+		Assert.Contains ("GamePanel/ButtonAddRocket/Ready: rocket_ready", full);
 		EnemyFish fish = Place (EnemyManager.Instance.enemyPrefabs [0], 5);
 		string fired = Run ("click GamePanel/ButtonAddRocket", "wait 0.5");
 		Assert.Contains ("(sound: boom)", fired);
