@@ -345,17 +345,17 @@ public class GameManager : MonoBehaviour
             SoundManager.Instance.PlaySoundByType(GameSoundType.ClickButtonWrong);
             return;
         }
+        Rocket leftRocket = Instantiate(rocketPrefab);
+        leftRocket.transform.parent = mPlayer.transform;
+        leftRocket.transform.localRotation = Quaternion.identity;
+        leftRocket.transform.localPosition = new Vector3(-1.2f, 0, -0.7f);
+        leftRocket.mIsLeft = true;
+
         Rocket rightRocket = Instantiate(rocketPrefab);
         rightRocket.transform.parent = mPlayer.transform;
         rightRocket.transform.localRotation = Quaternion.identity;
-        rightRocket.transform.localPosition = new Vector3(-1.2f, 0, -0.7f);
-        rightRocket.mIsLeft = true;
-
-        Rocket lefttRocket = Instantiate(rocketPrefab);
-        lefttRocket.transform.parent = mPlayer.transform;
-        lefttRocket.transform.localRotation = Quaternion.identity;
-        lefttRocket.transform.localPosition = new Vector3(1.2f, 0, -0.7f);
-        lefttRocket.mIsLeft = false;
+        rightRocket.transform.localPosition = new Vector3(1.2f, 0, -0.7f);
+        rightRocket.mIsLeft = false;
 
         // One stored rocket fires a pair; CanRocket stays false until the panel's progress turns
         // it back on.
