@@ -77,7 +77,7 @@ public class EnemyManager : MonoBehaviour
         // e.g. 2 at score 150.
         if (GameManager.Score > 100 && isHasWhileNum() < 1 + GameManager.Score / 150)
         {
-            enemy = Instantiate(enemyPrefabs[3]).GetComponent<EnemyFish>();
+            enemy = Instantiate(enemyPrefabs[3]);
             enemy.transform.parent = transform;
         }
         else
@@ -94,7 +94,7 @@ public class EnemyManager : MonoBehaviour
 			
             // Random.Range with an int upper bound excludes it, so this picks from index 0 to 1,
             // or 0 to 2 once past 50 points.
-            enemy = Instantiate(enemyPrefabs[UnityEngine.Random.Range(0, fishMaxNum)]).GetComponent<EnemyFish>();
+            enemy = Instantiate(enemyPrefabs[UnityEngine.Random.Range(0, fishMaxNum)]);
             enemy.transform.parent = transform;
         }
 

@@ -699,10 +699,7 @@ public class GameManager : MonoBehaviour
     {
         try
         {
-			DateTime dateTime;
-			dateTime = UnbiasedTime.Instance.Now ();
-
-			return dateTime.ToUniversalTime ();
+			return UnbiasedTime.Instance.Now ().ToUniversalTime ();
         }
         catch
         {

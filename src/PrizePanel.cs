@@ -93,7 +93,7 @@ public class PrizePanel : MonoBehaviour {
 		}
 		//重新随机获得
 		randCharacterId = randSeeds[Random.Range(0,randSeeds.Count)];
-		character = Instantiate(characterPrefabs[randCharacterId]) as Character;
+		character = Instantiate(characterPrefabs[randCharacterId]);
 		character.transform.parent = prizeBoxAncthor.transform;
 		character.transform.localPosition = new Vector3(0,-0.1f,0);
 		character.SpeedUp();
